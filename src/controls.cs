@@ -24,8 +24,7 @@ public class controls : MonoBehaviour
 	public Text timer;
 
 	/// <summary>
-	/// Never set in the code here. Update only counts it down, so something else must load the
-	/// start time.
+	/// Seconds left on the clock. decide sets it when a drive starts, and Update counts it down.
 	/// </summary>
 	public static float t1;
 
