@@ -145,11 +145,13 @@ public static class Example {
 		var before = new Dictionary<string, string> ();
 		Load (0);
 		// The first pass runs scene 0's first frame and prints its screen.
-		for (string line = "wait 0"; line != null; line = Console.ReadLine ()) {
+		for (string line = ""; line != null; line = Console.ReadLine ()) {
 			var words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length > 0)
+				Console.WriteLine ("> " + line);
 			if (words.Length == 2 && words[0] == "wait")
 				Wait (double.Parse (words[1]));
-			else if ((words.Length == 2 ? Press (words[0], words[1]) : "say OBJECT METHOD, or wait SECONDS") is string missing)
+			else if (words.Length > 0 && (words.Length == 2 ? Press (words[0], words[1]) : "say OBJECT METHOD, or wait SECONDS") is string missing)
 				Console.WriteLine (missing);
 			Frame ();
 			var after = Screen ();
