@@ -27,6 +27,9 @@ public static class Example {
 	/// </summary>
 	const float seconds = 60;
 
+	/// <summary>
+	/// Objects that the scene files keep hidden at the start.
+	/// </summary>
 	static string[] hidden = { "sound_off", "music_off", "b2", "b3", "b4", "Head_Lights", "pause_panel", "fail", "pass", "pp" };
 
 	static string[] flags = { "in", "out", "move", "hurry", "points", "points5", "points7", "points1" };
@@ -45,6 +48,7 @@ public static class Example {
 				for (int route = first; route <= last; route++)
 					Route ("route" + route, route, route == first ? "" : letter + "r" + (route - first + 1), 1);
 			Route ("free_drive", 0, "", 2);
+			// The music plays on awake.
 			((Menu_Controller) scripts["menu"]).bg_music.Play ();
 		} else {
 			var drive = new controls ();
