@@ -167,6 +167,7 @@ namespace UnityEngine
 				}
 			foreach (var script in scripts)
 				script.Call ("Update");
+			// The small margin lets a wait end on the frame that the sum of float frame lengths reaches.
 			foreach (var script in scripts)
 				for (int i; (i = script.waiting.FindIndex (w => w.due <= now + 1e-4)) >= 0;) {
 					var routine = script.waiting[i].routine;
