@@ -24,8 +24,8 @@ public class Menu_Controller : MonoBehaviour {
 	public Animator left, right, middle, choose, map, free, exit, sett, ab, cam;
 
 	/// <summary>
-	/// Running coin total that check.fn adds to and saves as "cx". It is static and starts at 500
-	/// each launch, not from the saved value.
+	/// Running coin total that check.fn adds to and saves as "cx". It starts at 500, and Start loads
+	/// the saved value when there is one.
 	/// </summary>
 	public static int xp = 500;
 
@@ -257,6 +257,7 @@ public class Menu_Controller : MonoBehaviour {
 		Advertisement.Show ();
 	}
 	void Start () {
+		xp = PlayerPrefs.GetInt ("cx", xp);
 		// "rcc" is set to "cont" by controls.conti. It reopens the map panel once and is then
 		// reset, so later menu loads start normally.
 		if (PlayerPrefs.GetString ("rcc") == "cont") {
@@ -294,7 +295,7 @@ public class Menu_Controller : MonoBehaviour {
 		// Forces normal time each frame, because gameplay scenes can leave timeScale at 0 when
 		// pause, fail or the finish pause loads the menu.
 		Time.timeScale = 1;
-		// Shows the saved "cx" coin count, not xp. Both agree only after check.fn has written xp.
+		// Shows the saved "cx" coin count, not xp. Both agree once "cx" has been saved.
 		coins.text = PlayerPrefs.GetInt ("cx").ToString();
 		// Ramps all eight lights together from 0 toward 12 at 8 units per second, about 1.5 s per
 		// cycle, then cuts them to 0 and restarts.

@@ -96,7 +96,7 @@ namespace UnityEngine
 
 		public static void SetInt (string key, int value) { store[key] = value; }
 
-		public static int GetInt (string key) { return store.GetValueOrDefault (key) is int value ? value : 0; }
+		public static int GetInt (string key, int defaultValue = 0) { return store.GetValueOrDefault (key) is int value ? value : defaultValue; }
 
 		public static void Save () { }
 

@@ -338,7 +338,9 @@ public class Tests {
 		Example.Wait (2);
 		Assert.False (Flag ("hurry", "hurry"));
 		Assert.Equal (0, Time.timeScale);
+		Menu_Controller.xp = 500;
 		Press ("controls", "conti");
+		Assert.Equal (1500, Menu_Controller.xp);
 		Assert.False (Shown ("route2.lock"));
 		Press ("route2", "drive");
 		Assert.Equal (1, SceneManager.loaded);
