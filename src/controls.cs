@@ -286,8 +286,8 @@ public class controls : MonoBehaviour
 			beat.Play ();
 			hurry.SetBool ("hurry", true);
 		}
-		// Only career mode fails at zero. Free mode keeps counting into negatives.
-		if (t2 <= 0 && PlayerPrefs.GetString ("mode") == "career") {
+		// Only career mode fails at zero, once. Free mode keeps counting into negatives.
+		if (t2 <= 0 && PlayerPrefs.GetString ("mode") == "career" && !fail.activeSelf) {
 			fail.SetActive (true);
 			StartCoroutine (showAds ());
 			Time.timeScale = 0;

@@ -297,6 +297,7 @@ public class Tests {
 		Example.Wait (15);
 		Assert.True (Shown ("fail"));
 		Assert.Equal (0, Time.timeScale);
+		Assert.Single (said.ToString ().Split ('\n'), line => line.Contains ("Unity ad"));
 		PlayerPrefs.SetString ("mode", "free");
 		Time.timeScale = 1;
 		controls.t1 = 1;
