@@ -280,10 +280,12 @@ public class controls : MonoBehaviour
 		if (t2 == 16) {
 			Handheld.Vibrate ();
 		}
-		// beat.Play is called each frame under 15 s, which restarts the clip every frame.
+		// Under 15 s the beat plays, and starts again only once it has ended.
 		if(t2 < 15)
 		{
-			beat.Play ();
+			if (!beat.isPlaying) {
+				beat.Play ();
+			}
 			hurry.SetBool ("hurry", true);
 		}
 		// Only career mode fails at zero, once. Free mode keeps counting into negatives.
