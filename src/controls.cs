@@ -148,7 +148,7 @@ public class controls : MonoBehaviour
 	void lStart()
 	{
 		// indicator holds the last button pressed: 1 for left, 2 for right, 3 for both. Pressing
-		// another indicator ends this blink loop on its next tick.
+		// another indicator ends this blink loop on its next tick and resets its count.
 		if (indicator == 0 || ( indicator != 2 && indicator != 3 && l == 1)) {
 			indicator_sound.Play ();
 			R_false.SetActive (true);
@@ -157,7 +157,7 @@ public class controls : MonoBehaviour
 			left.intensity = 5;
 			Invoke ("lBlink", 0.3f);
 		} 
-		if (l != 1) {
+		if (l != 1 || indicator != 1) {
 			l = 0;
 			Invoke ("lStop", 0.3f);
 		}
@@ -197,7 +197,7 @@ public class controls : MonoBehaviour
 			right.intensity = 5;
 			Invoke ("rBlink", 0.3f);
 		} 
-		if (r != 1) {
+		if (r != 1 || indicator != 2) {
 			r = 0;
 			Invoke ("rStop", 0.3f);
 		}
@@ -237,7 +237,7 @@ public class controls : MonoBehaviour
 			right.intensity = 5;
 			Invoke ("dBlink", 0.3f);
 		}
-		if (d != 1) {
+		if (d != 1 || indicator != 3) {
 			d = 0;
 			Invoke ("dStop", 0.3f);
 		}

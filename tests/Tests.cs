@@ -243,6 +243,9 @@ public class Tests {
 		Press ("controls", "rightINDICATOR");
 		Example.Wait (2);
 		Assert.Equal (0, right.intensity);
+		Press ("controls", "leftINDICATOR");
+		Example.Wait (0.9);
+		Assert.Equal (5, left.intensity);
 		Press ("controls", "doubleINDICATOR");
 		Example.Wait (1);
 		Assert.True (left.intensity == 5 && right.intensity == 5 && !Shown ("Dou_false"));
