@@ -284,6 +284,11 @@ public class Menu_Controller : MonoBehaviour {
 
 	}
 
+	void OnDestroy () {
+		bannerView.Destroy ();
+		interstitial.Destroy ();
+	}
+
 	public Light l1, l2, l3, l4, l5, l6, l7, l8;
 
 	float f;

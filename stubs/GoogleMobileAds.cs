@@ -24,6 +24,8 @@ namespace GoogleMobileAds.Api
 		public BannerView (string adUnitId, AdSize adSize, AdPosition position) { }
 
 		public void LoadAd (AdRequest request) { }
+
+		public void Destroy () { }
 	}
 
 	public class InterstitialAd
@@ -37,5 +39,7 @@ namespace GoogleMobileAds.Api
 		public bool IsLoaded () { return loaded; }
 
 		public void Show () { Console.WriteLine ("(an interstitial ad is shown)"); }
+
+		public void Destroy () { }
 	}
 }
