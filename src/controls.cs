@@ -24,7 +24,8 @@ public class controls : MonoBehaviour
 	public Text timer;
 
 	/// <summary>
-	/// Seconds left on the clock. decide sets it when a drive starts, and Update counts it down.
+	/// Seconds left on the clock. decide sets it when a drive starts, restart sets it back, and Update
+	/// counts it down.
 	/// </summary>
 	public static float t1;
 
@@ -110,8 +111,9 @@ public class controls : MonoBehaviour
 	{
 		Time.timeScale = 1;
 		btn_click.Play ();
-		// Reloads the current scene only when it is build index 1 or 2. Any other scene only gets
-		// its timeScale reset.
+		// Sets the clock back to the drive's start and reloads the current scene only when it is build
+		// index 1 or 2. Any other scene only gets its timeScale reset.
+		t1 = decide.clock;
 		if (SceneManager.GetActiveScene().buildIndex == 1) {
 			SceneManager.LoadScene(1);
 		}

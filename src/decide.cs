@@ -27,6 +27,11 @@ public class decide : MonoBehaviour {
 	public float seconds;
 
 	/// <summary>
+	/// The seconds of the drive last started, for controls.restart.
+	/// </summary>
+	public static float clock;
+
+	/// <summary>
 	/// Build index of the drive scene.
 	/// </summary>
 	public int scene;
@@ -49,7 +54,7 @@ public class decide : MonoBehaviour {
 		}
 		click.Play ();
 		cc = route;
-		controls.t1 = seconds;
+		controls.t1 = clock = seconds;
 		SceneManager.LoadScene (scene);
 	}
 }

@@ -271,6 +271,15 @@ public class Tests {
 	[Fact]
 	public void Leave ()
 	{
+		PlayerPrefs.SetString ("mode", "career");
+		Scene (0);
+		Press ("route1", "drive");
+		controls.t1 = 0;
+		Example.Frame ();
+		Assert.True (Shown ("fail"));
+		Press ("controls", "restart");
+		Assert.Equal (1, SceneManager.loaded);
+		Assert.False (Shown ("fail"));
 		Scene (2);
 		var before = Example.objects;
 		Press ("controls", "restart");
