@@ -111,8 +111,8 @@ public class controls : MonoBehaviour
 	{
 		Time.timeScale = 1;
 		btn_click.Play ();
-		// Sets the clock back to the drive's start and reloads the current scene only when it is build
-		// index 1 or 2. Any other scene only gets its timeScale reset.
+		// Sets the clock back to the drive's start. Reloads the current scene only when it is build
+		// index 1 or 2; any other scene only gets its timeScale and clock reset.
 		t1 = decide.clock;
 		if (SceneManager.GetActiveScene().buildIndex == 1) {
 			SceneManager.LoadScene(1);
